@@ -17,6 +17,7 @@ namespace UserGroupAttendanceServer
         /// <summary>
         /// No setter; the list starts empty, never null, and is changed in place.
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
         public virtual IList<Member> Members { get { return _members; } }
 
         private IList<Member> _members = new List<Member>();

@@ -1,0 +1,1 @@
+<%@ Application Inherits="UserGroupAttendanceServer.WebApiApplication" Language="C#" %>

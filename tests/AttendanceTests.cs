@@ -34,10 +34,14 @@ public class AttendanceTests
     {
         var membership = new MembershipViewModel(_members);
         Pages.WaitForChange(membership, "GroupedMembers", membership.Initialize);
-        Assert.Equal(new object[] { "A", "B", "C", "D", "E" }, membership.GroupedMembers.Select(g => g.Key));
+        Assert.Equal(new object[] { "A", "B", "C", "D", "E", "F" }, membership.GroupedMembers.Select(g => g.Key));
         Assert.Equal(new[] { "Aaron Brooks", "Alice Archer" }, membership.GroupedMembers[0].Cast<Member>().Select(m => m.Name));
         Assert.Equal("carlos Diaz", membership.GroupedMembers[2].Cast<Member>().Single().Name);
-        Assert.All(membership.AllMembers, m => Assert.Equal(4, m.BitmapPicture.PixelWidth));
+        // Finn Grant has no photo: the list still loads, and only his picture stays empty.
+        var withoutPhoto = membership.AllMembers.Single(m => m.Picture == null);
+        Assert.Equal("Finn Grant", withoutPhoto.Name);
+        Assert.Null(withoutPhoto.BitmapPicture);
+        Assert.All(membership.AllMembers.Where(m => m != withoutPhoto), m => Assert.Equal(4, m.BitmapPicture.PixelWidth));
     }
 
     [Fact]

@@ -95,8 +95,9 @@ namespace UserGroupAttendanceClientLib
             {
                 _picture = value;
                 RaisePropertyChanged("Picture");
-                // Decoding throws FormatException on invalid base64 and ArgumentNullException on
-                // null, after the Picture notification has already been raised.
+                // Decoding throws FormatException on invalid base64, after the Picture notification
+                // has already been raised. A member without a photo has no picture to load.
+                if (_picture == null) return;
                 _pictureBytes = Convert.FromBase64String(_picture);
 
                 // Not awaited, so the setter returns before BitmapPicture is set; bindings pick

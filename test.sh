@@ -2,8 +2,8 @@
 # Builds every part, starts the server on a fresh copy of the database, runs the tests, stops the server.
 cd "$(dirname "$0")"
 dotnet build UserGroupAttendance.slnx || exit 1
-rm -f 003_UserGroupAttendanceServer/App_Data/UGAttendance.db
-bash 003_UserGroupAttendanceServer/start.sh &
+rm -f UserGroupAttendanceServer/App_Data/UGAttendance.db
+bash UserGroupAttendanceServer/start.sh &
 server=$!
 trap 'kill $server; wait $server' EXIT
 for i in $(seq 60); do

@@ -1,6 +1,7 @@
 // Stand-in for the Windows Runtime, which can't run here: only the members that the client's
-// Member (002) and SearchResult (001) call. The streams and the writer really move the bytes;
-// BitmapImage reads the image from its stream and draws nothing.
+// Member (UserGroupAttendanceClientLib) and SearchResult (UserGroupAttendanceClient) call. The
+// streams and the writer really move the bytes; BitmapImage reads the image from its stream and
+// draws nothing.
 using System;
 using System.IO;
 using System.Threading.Tasks;

@@ -67,7 +67,7 @@ namespace UserGroupAttendanceClient
 
         private List<GroupInfoList<Object>> GetGroupsByLetter()
         {
-            var GroupedMembers = new List<GroupInfoList<Object>>();
+            var groupedMembers = new List<GroupInfoList<Object>>();
 
             // Sorting before grouping keeps members in name order inside each group. The key is
             // the upper-cased first character, so "anna" and "Bob" fall under "A" and "B". An
@@ -87,10 +87,10 @@ namespace UserGroupAttendanceClient
                 foreach (Member item in section.Items)
                     group.Add(item);
                 
-                GroupedMembers.Add(group);
+                groupedMembers.Add(group);
             }
 
-            return GroupedMembers;
+            return groupedMembers;
         }
 
     }

@@ -63,7 +63,8 @@ namespace Windows.UI.Xaml.Media.Imaging
         public void SetSource(Windows.Storage.Streams.InMemoryRandomAccessStream streamSource)
         {
             var header = new byte[24];
-            if (streamSource.Stream.Read(header, 0, 24) < 24 || header[1] != 'P' || header[2] != 'N' || header[3] != 'G')
+            if (streamSource.Stream.Read(header, 0, header.Length) < header.Length
+                || header[1] != 'P' || header[2] != 'N' || header[3] != 'G')
                 throw new ArgumentException("The stream holds no PNG image.");
             PixelWidth = ReadBigEndian(header, 16);
             PixelHeight = ReadBigEndian(header, 20);
